@@ -25,13 +25,14 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (destroyed || !loaded) return;
+            if (destroyed || !loaded || shown) return;
             shown = true;
             Debug.Log("Banner: shown");
         }
 
         public void Hide()
         {
+            if (!shown) return;
             shown = false;
             Debug.Log("Banner: hidden");
         }
