@@ -16,9 +16,9 @@ public class AccessoryMove : MonoBehaviour {
 
     private void Init() {
         myImg = GetComponent<UISprite>();
-        // Recreating the shared list here drops any press entries registered by other accessories,
-        // so isPress can turn false while another one is still held.
-        pressObj = new List<AccessoryMove>();
+        // The shared list is made once, so presses of other accessories still held are kept.
+        if (pressObj == null)
+            pressObj = new List<AccessoryMove>();
     }
 
     public void SetDepth(int depth) {

@@ -34,14 +34,16 @@ public class AdsManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Both of these assume a banner exists, which is not the case when AdsRemove was already set
-    /// before Start.
+    /// Both of these do nothing when there is no banner, as when AdsRemove was already set before
+    /// Start.
     /// </summary>
     public void BannerHide() {
-        bannerView.Hide();
+        if (bannerView != null)
+            bannerView.Hide();
     }
 
     public void BannerShow() {
-        bannerView.Show();
+        if (bannerView != null)
+            bannerView.Show();
     }
 }

@@ -32,6 +32,9 @@ public class ChangeSceneManager : MonoBehaviour{
         Debug.Log("Change Scene");
         SceneManager.LoadScene(_name, _mode);
         yield return null;
+        if (_mode == LoadSceneMode.Single){
+            CreateFadeOut();
+        }
     }
 
     /// <summary>

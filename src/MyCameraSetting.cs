@@ -28,6 +28,9 @@ public class MyCameraSetting : MonoBehaviour
         if (mainCamera == null)
             return;
 
+        // Worked out from the full viewport each time, since Init runs again in every scene.
+        mainCamera.rect = new Rect(0, 0, 1, 1);
+
         // ADD X value
         float scaleX = (float)Screen.width / m_fX;
 

@@ -17,6 +17,7 @@ public class TitleScene : MonoBehaviour
                 sys = 2;
                 break;
         }
+        MainSystem.myLanguage = sys;
         UISprite title = transform.Find("Title").GetComponent<UISprite>();
         title.spriteName = "Title_" + (sys < 3 ? sys : 1);
         title.MakePixelPerfect();
