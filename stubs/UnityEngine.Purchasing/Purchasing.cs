@@ -79,7 +79,6 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<Product> list = new List<Product>();
 
-        public Product[] all { get { return list.ToArray(); } }
         public Product WithID(string id) { return list.Find(p => p.definition.id == id); }
     }
 
