@@ -55,12 +55,13 @@ public static class Program
                 break;
             case "slide":
                 if (words.Length < 3 || (go = Target(string.Join(" ", words.Skip(1).Take(words.Length - 2)))) == null) return true;
-                if (go.GetComponent<UISlider>() == null)
+                UISlider slider = go.GetComponent<UISlider>();
+                if (slider == null)
                 {
                     Console.WriteLine(go.name + " is not a slider.");
                     return true;
                 }
-                go.GetComponent<UISlider>().value = Number(words[words.Length - 1]);
+                slider.value = Number(words[words.Length - 1]);
                 break;
             case "type":
                 TouchScreenKeyboard keyboard = TouchScreenKeyboard.current;

@@ -26,11 +26,9 @@ static class Game
     /// <summary>A fresh game in English with an empty save folder; settings run before the first scene.</summary>
     public static void Boot(Action settings = null, bool toGame = true)
     {
-        Fresh();
         Program.Boot(() =>
         {
-            Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-            Application.systemLanguage = SystemLanguage.English;
+            Setup();
             if (settings != null) settings();
         });
         if (toGame) Do("click TitleScene/BG", "wait 1");
@@ -39,10 +37,16 @@ static class Game
     /// <summary>A fresh engine and log, with nothing booted.</summary>
     public static void Fresh()
     {
+        Engine.Reset();
+        Setup();
+    }
+
+    static void Setup()
+    {
         Log = new StringWriter();
         Console.SetOut(Log);
-        Engine.Reset();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        Application.systemLanguage = SystemLanguage.English;
     }
 
     public static void Do(params string[] commands)

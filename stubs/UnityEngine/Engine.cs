@@ -165,7 +165,7 @@ namespace UnityEngine
                     BoxCollider a = boxes[i].id < boxes[j].id ? boxes[i] : boxes[j], b = a == boxes[i] ? boxes[j] : boxes[i];
                     if (!a.Overlaps(b)) continue;
                     now.Add((a, b));
-                    if (touching.Add((a, b))) { Tell(a, "OnTriggerEnter", b); Tell(b, "OnTriggerEnter", a); }
+                    if (touching.Add((a, b))) { a.gameObject.SendMessage("OnTriggerEnter", b); b.gameObject.SendMessage("OnTriggerEnter", a); }
                 }
             foreach ((BoxCollider a, BoxCollider b) in touching.ToArray())
             {
@@ -173,15 +173,9 @@ namespace UnityEngine
                 touching.Remove((a, b));
                 if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy && !a.destroyed && !b.destroyed)
                 {
-                    Tell(a, "OnTriggerExit", b); Tell(b, "OnTriggerExit", a);
+                    a.gameObject.SendMessage("OnTriggerExit", b); b.gameObject.SendMessage("OnTriggerExit", a);
                 }
             }
-        }
-
-        static void Tell(Collider to, string message, Collider other)
-        {
-            foreach (Component c in to.gameObject.components.ToArray())
-                if (c is Behaviour b && b.isActiveAndEnabled) Call(b, message, other);
         }
 
         internal static Object Instantiate(Object original, Transform parent)
