@@ -35,6 +35,7 @@ namespace UnityEngine
         static readonly HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static string pendingScene;
+        static LoadSceneMode pendingMode;
         static List<(FieldInfo, object)> statics;
 
         class Routine { public MonoBehaviour owner; public IEnumerator it; public int readyFrame; public double resumeAt; }
@@ -232,8 +233,6 @@ namespace UnityEngine
             pendingScene = name;
             pendingMode = mode;
         }
-
-        static LoadSceneMode pendingMode;
 
         static void LoadNow()
         {
