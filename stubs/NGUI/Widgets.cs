@@ -14,7 +14,7 @@ public class UIWidget : MonoBehaviour
 
 public class UIBasicSprite : UIWidget
 {
-    public enum Flip { Nothing, Horizontally, Vertically, Both }
+    public enum Flip { Nothing, Vertically }
 
     public Flip flip = Flip.Nothing;
 }
@@ -41,13 +41,10 @@ public class UIAtlas : MonoBehaviour
     public List<string> spriteNames = new List<string>();
 
     /// <summary>Null for a name the atlas lacks.</summary>
-    public UISpriteData GetSprite(string name) { return spriteNames.Contains(name) ? new UISpriteData { name = name } : null; }
+    public UISpriteData GetSprite(string name) { return spriteNames.Contains(name) ? new UISpriteData() : null; }
 }
 
-public class UISpriteData
-{
-    public string name;
-}
+public class UISpriteData { }
 
 public class UIPanel : MonoBehaviour
 {

@@ -7,13 +7,13 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public enum PurchaseFailureReason { UserCancelled }
 
-    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum InitializationFailureReason { }
 
-    public enum AppleStorePromotionVisibility { Default, Hide, Show }
+    public enum AppleStorePromotionVisibility { Default }
 
     public interface IStoreListener
     {

@@ -181,14 +181,14 @@ namespace UnityEngine
 
         internal static Object Instantiate(Object original, Transform parent)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = (GameObject)original;
             if (source.prefab == null) throw new NotSupportedException("Only prefabs loaded through Resources can be instantiated: " + source.name);
             GameObject go = source.prefab.Build();
             go.name = source.name + "(Clone)";
             Enter(go);
             go.transform.parent = parent;
             AwakeTree(go);
-            return original is GameObject ? go : go.GetComponent(original.GetType());
+            return go;
         }
 
         static void Enter(GameObject go)
@@ -209,12 +209,6 @@ namespace UnityEngine
         static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
-            if (obj is Component c)
-            {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-                return;
-            }
             GameObject go = (GameObject)obj;
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             else roots.Remove(go);

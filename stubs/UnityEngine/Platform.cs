@@ -119,8 +119,7 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1;
         public bool isPlaying { get; private set; }
-        /// <summary>The last clip played once, and at what volume.</summary>
-        public AudioClip lastOneShot { get; private set; }
+        /// <summary>The volume of the last clip played once.</summary>
         public float lastOneShotVolume { get; private set; }
 
         public void Play()
@@ -133,7 +132,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            lastOneShot = clip;
             lastOneShotVolume = volumeScale;
             Debug.Log("Sound: " + name + " plays " + clip.name + " once at volume " + volumeScale);
         }

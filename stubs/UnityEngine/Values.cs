@@ -44,9 +44,7 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public float x, y, z, w;
-
-        public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
+        public static Quaternion identity { get { return new Quaternion(); } }
     }
 
     public struct Color
