@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -68,13 +69,14 @@ public class Table_Parts
             partsdata.shoes = Token[OffSetValue++];
             partsdata.accessory = Token[OffSetValue++];
 
-            // The body colour is written as r_g_b in the 0-1 range, for example 1_0.8_0.6. Without
+            // The body colour is written as r_g_b in the 0-1 range with '.' for decimals, for
+            // example 1_0.8_0.6, and read the same way whatever the device's locale. Without
             // '_' the colour keeps its default. Exactly two parts would throw.
             string[] t = Token[OffSetValue++].Split('_'); 
 
             if (t.Length > 1)
             {
-                partsdata.body = new Color(float.Parse(t[0]), float.Parse(t[1]), float.Parse(t[2]));
+                partsdata.body = new Color(float.Parse(t[0], CultureInfo.InvariantCulture), float.Parse(t[1], CultureInfo.InvariantCulture), float.Parse(t[2], CultureInfo.InvariantCulture));
             }
 
             partsdata.background = Token[OffSetValue++];

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -126,8 +127,7 @@ public class Utillity : MonoBehaviour
             data.ID = index++;
 
             str = str + data.ID.ToString() + ",";
-            // Columns are split on ',', so a name containing a comma would shift every later
-            // column.
+            // The name may hold commas: the loader gives it every column that the ten others leave.
             str = str + data.name + ",";
             str = str + data.face.ToString() + ",";
             str = str + data.hair.ToString() + ",";
@@ -145,8 +145,9 @@ public class Utillity : MonoBehaviour
                 for (int i = 0; i < data.accessory.Count; i++)
                 {
                     // Each accessory is written as id_x`y and entries are joined by '|', for
-                    // example 3_10`-20|5_0`4. accPos needs at least as many entries as accessory.
-                    accStr += data.accessory[i].ToString() + "_" + data.accPos[i].x + "`" + data.accPos[i].y;
+                    // example 3_10.5`-20|5_0`4, with '.' for decimals whatever the device's locale.
+                    // accPos needs at least as many entries as accessory.
+                    accStr += data.accessory[i].ToString() + "_" + data.accPos[i].x.ToString(CultureInfo.InvariantCulture) + "`" + data.accPos[i].y.ToString(CultureInfo.InvariantCulture);
                     if (i != data.accessory.Count - 1)
                         accStr += "|";
                 }
@@ -189,7 +190,9 @@ public class Utillity : MonoBehaviour
 
                 SaveData tmp = new SaveData();
                 tmp.ID = int.Parse(parse[index++]);
-                tmp.name = parse[index++];
+                // The name takes the columns left over by the ten fixed ones, so its commas stay.
+                tmp.name = string.Join(",", parse, index, parse.Length - 10);
+                index += parse.Length - 10;
                 tmp.face = int.Parse(parse[index++]);
                 tmp.hair = int.Parse(parse[index++]);
                 tmp.top = int.Parse(parse[index++]);
@@ -218,7 +221,7 @@ public class Utillity : MonoBehaviour
 
                         string[] pos = t[1].Split('`');
 
-                        tmp.accPos.Add(new Vector2(float.Parse(pos[0]), float.Parse(pos[1])));
+                        tmp.accPos.Add(new Vector2(float.Parse(pos[0], CultureInfo.InvariantCulture), float.Parse(pos[1], CultureInfo.InvariantCulture)));
                     }
                 }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -32,6 +33,10 @@ public class JobTests
         // The texts follow the system language.
         Game.Do("click " + Game.Menu + "Setting");
         Assert.Equal("閉じる", Game.Text("UI_SettingPopup(Clone)/UI Root/Window/Close/Text"));
+
+        // A device whose locale writes decimals with ',' reads the same skin colour from the table.
+        Game.Boot(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
+        Assert.Equal(new Color(1, 0.87f, 0.77f), Game.Get<UISprite>(Game.Body + "08.Body").color);
     }
 
     [Fact]
@@ -122,11 +127,13 @@ public class JobTests
     public void SaveOutfit_AppendsItToTheSaveFile()
     {
         Game.Boot();
-        Game.Do("click " + Game.Menu + "Save", "type Red dress");
-        Assert.Equal("Red dress", Game.Text("UI_SavePopup(Clone)/UI Root/Window/Filename/text"));
+        Game.Do("click " + Game.Menu + "Save", "type Red, dress");
+        Assert.Equal("Red, dress", Game.Text("UI_SavePopup(Clone)/UI Root/Window/Filename/text"));
         Game.Do("click UI_SavePopup(Clone)/UI Root/Window/Enter");
         Assert.Equal("Saved.", Game.Text("UI_TextPopup(Clone)/UI Root/Window/text"));
-        Assert.Equal("0,Red dress,0,1,1,1,1,1,,0,6", File.ReadAllLines(Game.SaveFile)[3]);
+        Assert.Equal("0,Red, dress,0,1,1,1,1,1,,0,6", File.ReadAllLines(Game.SaveFile)[3]);
+        // The comma in the name survives the reload.
+        Assert.True(MainSystem.coordinateData[0].name == "Red, dress" && MainSystem.coordinateData[0].top == 1);
 
         Game.Do("click UI_TextPopup(Clone)/UI Root/BG", "click " + Game.Menu + "Save", "type Other", "click UI_SavePopup(Clone)/UI Root/Window/Exit");
         Assert.False(Game.Exists("UI_SavePopup(Clone)"));
@@ -136,7 +143,8 @@ public class JobTests
     [Fact]
     public void LoadOutfit_DressesTheSavedOutfitWithItsAccessories()
     {
-        Game.Boot();
+        // On a device whose locale writes decimals with ',', the accessory's place still comes back.
+        Game.Boot(() => CultureInfo.CurrentCulture = new CultureInfo("de-DE"));
         Game.Do("click " + Game.Menu + "Load");
         Assert.Null(Game.Find("UI Root/SaveSlotList"));
 
