@@ -249,7 +249,7 @@ public class GameScene : MonoBehaviour
             int width = 2;
             for (int i = 0; i < p.pdic.Count; i++)
             {
-                btnObj = Instantiate(Resources.Load("UI/UI_PartsBtn") as GameObject) as GameObject;
+                btnObj = Instantiate(Resources.Load("UI/UI_PartsBtn") as GameObject);
                 btnObj.name = "PartsBtn_" + p.pdic[i].ID.ToString();
 
                 btnObj.GetComponent<UIDragScrollView>().scrollView = obj.GetComponent<UIScrollView>();
@@ -550,7 +550,7 @@ public class GameScene : MonoBehaviour
             // so later pages can hold fewer entries than the fixed slot count.
             for (int i = 0; i < INI.SaveSlotMax; i++)
             {
-                GameObject go = Instantiate(Resources.Load("UI/UI_SaveSlot") as GameObject, SaveSlot) as GameObject;
+                GameObject go = Instantiate(Resources.Load("UI/UI_SaveSlot") as GameObject, SaveSlot);
 
                 if (INI.SaveSlotMax * loadPage + i < MainSystem.coordinateData.Count)
                 {

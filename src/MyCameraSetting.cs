@@ -32,10 +32,10 @@ public class MyCameraSetting : MonoBehaviour
         mainCamera.rect = new Rect(0, 0, 1, 1);
 
         // ADD X value
-        float scaleX = (float)Screen.width / m_fX;
+        float scaleX = Screen.width / m_fX;
 
         // ADD Y value
-        float scaleY = (float)Screen.height / m_fY;
+        float scaleY = Screen.height / m_fY;
 
         #region 레터 박스
         // FULL X rect 
@@ -49,10 +49,10 @@ public class MyCameraSetting : MonoBehaviour
 
             mainCamera.rect = new Rect(Screen.width * difValue / Screen.width + mainCamera.rect.x * (1.0f - (2 * difValue)), mainCamera.rect.y, mainCamera.rect.width * (1.0f - (2 * difValue)), mainCamera.rect.height);
 
-            GameObject objCloneBack = (GameObject)Instantiate (m_objBackScissor);
+            GameObject objCloneBack = Instantiate(m_objBackScissor);
             objCloneBack.GetComponent<Camera>().rect = new Rect(0, 0, Screen.width * difValue / Screen.width, 1);
 
-            GameObject objCloneBack2 = (GameObject)Instantiate(m_objBackScissor);
+            GameObject objCloneBack2 = Instantiate(m_objBackScissor);
             objCloneBack2.GetComponent<Camera>().rect = new Rect((Screen.width - Screen.width * difValue) / Screen.width, 0, Screen.width * difValue / Screen.width, 1);
         }
         // FULL Y rect
@@ -66,10 +66,10 @@ public class MyCameraSetting : MonoBehaviour
 
             mainCamera.rect = new Rect(mainCamera.rect.x, Screen.height * difValue / Screen.height + mainCamera.rect.y * (1.0f - (2 * difValue)), mainCamera.rect.width, mainCamera.rect.height * (1.0f - (2 * difValue)));
 
-            GameObject objCloneBack = (GameObject)Instantiate(m_objBackScissor);
+            GameObject objCloneBack = Instantiate(m_objBackScissor);
             objCloneBack.GetComponent<Camera>().rect = new Rect(0, 0, 1, Screen.height * difValue / Screen.height);
 
-            GameObject objCloneBack2 = (GameObject)Instantiate(m_objBackScissor);
+            GameObject objCloneBack2 = Instantiate(m_objBackScissor);
             objCloneBack2.GetComponent<Camera>().rect = new Rect(0, (Screen.height - Screen.height * difValue) / Screen.height, 1, Screen.height * difValue / Screen.height);
         }
 
