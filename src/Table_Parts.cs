@@ -27,19 +27,17 @@ public class Table_Parts
 
         string contents = string.Empty;
 
-        TextAsset pair = null;
-        pair = (TextAsset)Resources.Load(INI.s_PartsTable);
+        TextAsset textAsset = (TextAsset)Resources.Load(INI.s_PartsTable);
         // If the asset is missing, Resources.Load returns null and .text throws.
-        contents = pair.text;
+        contents = textAsset.text;
 
         // Lines are split on '\n' only. The Trim below removes the '\r' left by CRLF files.
         string[] strArray = contents.Split('\n');
         ArrayList Contents = new ArrayList();
 
-        foreach (string tmp in strArray)
+        foreach (string line in strArray)
         {
-            string str = tmp;
-            Contents.Add(str);
+            Contents.Add(line);
         }
 
         // The first three rows are headers.

@@ -21,17 +21,15 @@ public class Table_Text
 
         string contents = string.Empty;
 
-        TextAsset pair = null;
-        pair = (TextAsset)Resources.Load(INI.s_TextTable);
-        contents = pair.text;
+        TextAsset textAsset = (TextAsset)Resources.Load(INI.s_TextTable);
+        contents = textAsset.text;
 
         string[] strArray = contents.Split('\n');
         ArrayList Contents = new ArrayList();
 
-        foreach (string tmp in strArray)
+        foreach (string line in strArray)
         {
-            string str = tmp;
-            Contents.Add(str);
+            Contents.Add(line);
         }
 
         // Only two header rows are skipped here, while the parts table skips three.
