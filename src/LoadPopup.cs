@@ -39,22 +39,22 @@ public class LoadPopup : MonoBehaviour{
         for (int i = 1; i <= Enum.GetNames(typeof(ePARTS_TYPE)).Length; i++) {
             MainSystem.CurrentParts = (ePARTS_TYPE)i;
 
-            // name[0] stays empty. name[1] holds the slot ID for normal parts and is replaced by
-            // each accessory's ID.
-            string[] name = new string[] { string.Empty, Utillity.GetID(MainSystem.CurrentSlot).ToString() };
+            // names[0] stays empty. names[1] holds the slot's part ID for normal parts and is
+            // replaced by each accessory's ID.
+            string[] names = new string[] { string.Empty, Utillity.GetID(MainSystem.CurrentSlot).ToString() };
             if (MainSystem.CurrentParts == ePARTS_TYPE.Accessory) {
                 // A slot with no accessory list simply skips accessories.
                 if (MainSystem.coordinateData[MainSystem.CurrentSlot].accessory == null) continue;
 
                 for (int j = 0; j < MainSystem.coordinateData[MainSystem.CurrentSlot].accessory.Count; j++) {
-                    name[1] = MainSystem.coordinateData[MainSystem.CurrentSlot].accessory[j].ToString();
-                    Transform temp = MainSystem.GameManager.SetCoordi(name);
+                    names[1] = MainSystem.coordinateData[MainSystem.CurrentSlot].accessory[j].ToString();
+                    Transform accessory = MainSystem.GameManager.SetCoordi(names);
                     // Positions are read from accPos by the same index, so accPos must be at least
                     // as long as accessory.
-                    temp.localPosition = MainSystem.coordinateData[MainSystem.CurrentSlot].accPos[j];
+                    accessory.localPosition = MainSystem.coordinateData[MainSystem.CurrentSlot].accPos[j];
                 }
             } else {
-                MainSystem.GameManager.SetCoordi(name);
+                MainSystem.GameManager.SetCoordi(names);
             }
         }
 
