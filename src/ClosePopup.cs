@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class ClosePopup : MonoBehaviour{
     /// <summary>
-    /// One EventDelegate is shared by both buttons. Its single parameter is overwritten for the
-    /// second button, so both buttons may pass the same object to Close.
+    /// One EventDelegate is shared by both buttons. Its single parameter is set again for the
+    /// second button; Add keeps a copy for each, so each button passes itself to Close.
     /// </summary>
     public void Init() {
         transform.Find("UI Root/Window/text").GetComponent<UILabel>().text = Table_Text.Getins.Text(5);

@@ -33,13 +33,11 @@ public class GameScene : MonoBehaviour
         defaultColor = trashBox.color;
 
         UIButton[] partsBtns = MainSystem.UIRoot.transform.Find("UI/PartsList/Buttons").GetComponentsInChildren<UIButton>();
-        // One delegate is shared by every parts button; NGUI's Add keeps the delegate by
-        // reference, so each button's click resolves its parameter from this instance.
+        // One delegate is shared by every parts button; NGUI's Add keeps a copy holding the
+        // parameter set at that moment, so each button's click passes that button.
         EventDelegate eventDelegate = new EventDelegate(this, "OnButton");
         for (int i = 0; i < partsBtns.Length; i++)
         {
-            // Each pass overwrites parameters[0] on the shared delegate, so every button may end
-            // up passing the last button assigned here.
             eventDelegate.parameters[0] = new EventDelegate.Parameter(partsBtns[i].gameObject);
             EventDelegate.Add(partsBtns[i].onClick, eventDelegate);
         }

@@ -3,8 +3,8 @@ using System;
 
 public class LoadPopup : MonoBehaviour{
     /// <summary>
-    /// The same delegate is added to every button with its parameter overwritten, so all buttons
-    /// can end up sharing the last assigned target.
+    /// The same delegate is added to every button with its parameter set to that button first;
+    /// Add keeps a copy for each, so each button passes itself.
     /// </summary>
     public void Init() {
         UIButton[] btn = GetComponentsInChildren<UIButton>();
