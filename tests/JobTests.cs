@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, each driven through the player's commands.</summary>
+/// <summary>One test for each thing the game offers, each driven through the player's commands.</summary>
 public class JobTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules, branches and error paths the jobs rest on, and the mends of the scripts' gaps.</summary>
+/// <summary>The rules, branches and error paths that the game's features rest on.</summary>
 public class RuleTests
 {
     [Fact]
